@@ -1,0 +1,8 @@
+public class AerobaticFigureEditorCamera
+{
+    public enum CameraMode
+    {
+        Free,
+        Follow
+    }
+}

@@ -1,0 +1,4 @@
+public class AircraftItem
+{
+    public string Description;
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// INTRO lasts until the level's StartMission.
+/// </summary>
+public enum eGameState
+{
+    INTRO,
+    PLAYING,
+    WIN,
+    GAMEOVER
+}

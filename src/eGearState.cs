@@ -1,0 +1,5 @@
+public enum eGearState
+{
+    UP,
+    DOWN
+}
