@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Starts the game as a player does: the menu, the air show composer, the briefing, then the air
-/// show of the selected box, figure after figure, to its summary.
+/// show of the selected box, figure after figure, to its summary; then the BL3 navigation mission.
 /// </summary>
 public static class Program
 {
@@ -39,10 +39,35 @@ public static class Program
             if (view != null && view.name == "WinFreeFlight")
             {
                 Console.WriteLine("Shown: " + view.name);
+                Mission();
                 return;
             }
         }
         Console.WriteLine("The air show did not end");
         Environment.Exit(1);
+    }
+
+    /// <summary>
+    /// The BL3 navigation mission: away from the airport, to the three waypoints and back to land.
+    /// </summary>
+    static void Mission()
+    {
+        SceneManager.LoadScene("BL3");
+        Engine.Step();
+        string message = null;
+        Action print = () =>
+        {
+            var text = Manager.instance.maneuverText.GetComponent<UILabel>().text;
+            if (text != message)
+                Console.WriteLine("Message: " + (message = text));
+        };
+        Pilot.FlyTo(new Vector3(0, 300, 1500), print);
+        foreach (var waypoint in new[] { "WP1", "WP2", "WP3" })
+        {
+            Pilot.FlyTo(TargetTag.AllTargetTags.First(t => t != null && t.Name == waypoint).transform.position, print);
+            Pilot.FlyTo(Level.ActiveLevel.ActiveAircraft.transform.position + new Vector3(-1200, 0, 0), print);
+        }
+        Pilot.Land(Vector3.zero, print);
+        Console.WriteLine("Shown: " + MenuMaster.instance.CurrentView.name);
     }
 }

@@ -32,6 +32,25 @@ static class Play
 
     public static T ViewOf<T>(string name) where T : MenuView { return (T)MenuMaster.instance.GetView(name); }
 
+    public static Vector3 Target(string name) { return TargetTag.AllTargetTags.First(t => t != null && t.Name == name).transform.position; }
+
+    /// <summary>What the game writes to the log while act runs.</summary>
+    public static string Log(System.Action act)
+    {
+        var log = new System.IO.StringWriter();
+        var console = System.Console.Out;
+        System.Console.SetOut(log);
+        try
+        {
+            act();
+        }
+        finally
+        {
+            System.Console.SetOut(console);
+        }
+        return log.ToString();
+    }
+
     public static PilotState State(float time, Vector3 position, bool smoke = false, eGearState gear = eGearState.UP, float throttle = 0.5f)
     {
         var pilot = Scenes.Node("pilot").With<ScriptPilot>(p => { p.smoking = smoke; p.LandingGearState = gear; p.ThrottleInput = throttle; });
