@@ -90,7 +90,7 @@ public class LevelTests
         Play.ViewOf<MenuViewWinFreeFlight>("WinFreeFlight").Replay();
         Assert.Equal("IstantReplay", Play.View);
         Assert.Equal(start, aircraft.transform.position);
-        Engine.Run(0.6f);
+        Engine.Run(0.62f);
         Assert.Equal(new Vector3(0, 0, 150), aircraft.transform.position);
 
         Engine.Run(1);

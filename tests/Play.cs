@@ -28,7 +28,7 @@ static class Play
         Engine.Step();
     }
 
-    public static string View { get { return MenuMaster.instance.CurrentView.name; } }
+    public static string View { get { return MenuMaster.instance.CurrentView?.name; } }
 
     public static T ViewOf<T>(string name) where T : MenuView { return (T)MenuMaster.instance.GetView(name); }
 

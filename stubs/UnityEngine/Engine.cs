@@ -92,7 +92,7 @@ namespace UnityEngine
 
         public static void Run(float seconds, float dt = 0.02f)
         {
-            for (float t = 0; t < seconds; t += dt)
+            for (int i = (int)Math.Round(seconds / dt); i > 0; i--)
                 Step(dt);
         }
 
