@@ -31,8 +31,7 @@ public class LevelTests
     [Fact]
     public void BriefingHelpPausesTheGameUntilResume()
     {
-        typeof(Level_BlueAdditiveMode).GetField("helpShown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
-        Play.Load("KW1", "KW1");
+        Play.Load("KW1", "KW1", firstLoad: true);
         Play.ViewOf<MenuViewAdditiveMode>("AdditiveMode").NewRecording();
         var help = Level.ActiveLevel.Gui.GetComponentInChildren<MenuViewBriefingHelp>(true);
         Engine.Run(1.9f);

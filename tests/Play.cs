@@ -11,8 +11,11 @@ static class Play
 {
     static bool registered;
 
-    public static void Load(string scene, string box = "EC10")
+    /// <summary>firstLoad: the additive mode's help briefing has not been shown yet.</summary>
+    public static void Load(string scene, string box = "EC10", bool firstLoad = false)
     {
+        typeof(Level_BlueAdditiveMode).GetField("helpShown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, !firstLoad);
+        Level_BlueAdditiveMode.Reset();
         if (!registered)
             Scenes.Register();
         registered = true;

@@ -28,7 +28,7 @@ namespace UnityEngine
                 parentTransform = value;
                 if (value != null)
                     value.children.Add(this);
-                else
+                else if (!gameObject.destroyed)
                     Engine.roots.Add(gameObject);
                 position = worldPosition;
                 rotation = worldRotation;
