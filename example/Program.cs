@@ -13,7 +13,7 @@ public static class Program
     {
         Scenes.Register();
         Master.SelectedPlayBox = PlayBox.PlayBoxes.First(b => b.ID == "EC10");
-        foreach (var figure in Scenes.Figures)
+        foreach (var figure in Scenes.Figures.Take(2))
             PlayerPrefs.SetInt(figure.name + "BA_PLAYED", 1);
         SceneManager.LoadScene(Master.SceneMenu);
         Engine.Step();

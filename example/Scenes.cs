@@ -93,7 +93,7 @@ public static class Scenes
             Figure("Loop", "Diamond loop", Maneuver(bot, Vector3.zero, 60, 12, "1;"), Maneuver(bot, new Vector3(20, 0, -10), 60, 12, "2;")),
             Figure("Roll", "Barrel roll", Maneuver(bot, Vector3.zero, 0, 12, "1;", 6), Maneuver(bot, new Vector3(-20, 0, -10), 0, 12, "2;", 6)),
             Figure("Sneak", "Sneak pass", Maneuver(bot, Vector3.zero, 0, 12, "1;"), Maneuver(bot, new Vector3(0, 20, 0), 0, 12, "2;")),
-        };
+        }.Concat(Enumerable.Range(4, 10).Select(i => Figure("Figure" + i, "Figure " + i, Maneuver(bot, Vector3.zero, 10 * i, 12, "1;"), Maneuver(bot, new Vector3(20, 0, -10), 10 * i, 12, "2;")))).ToArray();
         Dates = ScriptableObject.CreateInstance<ScheduleDates>();
         var today = DateTime.Now;
         Dates.dates = new[] { -2, 2, -1, 1 }.Select(m => today.AddMonths(m)).Select(d => new ScheduleDates.Date

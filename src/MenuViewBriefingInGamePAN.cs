@@ -64,8 +64,18 @@ public class MenuViewBriefingInGamePAN : MenuView {
 
 	public override void Back ()
 	{
-		// The preview figure is removed before the base view handles leaving.
+		// The preview figure is removed and what InitView hid is shown again before the base view
+		// handles leaving.
 		player.Remove ();
+		terrain.SetActive (true);
+		Level.ActiveLevel.ActiveAircraft.gameObject.SetActive(true);
+		Level.ActiveLevel.Shadow.SetActive (true);
+		ShadowFollow shadow = Level.ActiveLevel.Shadow.GetComponent<ShadowFollow> ();
+		if (shadow.BlobShadowHD != null) {
+			shadow.BlobShadowHD.SetActive (true);
+		}
+		Level.ActiveLevel.gameObject.SetActive(true);
+		cameraGroup.SetActive (true);
 		base.Back ();
 	}
 
