@@ -23,6 +23,7 @@ static class Play
         Master.GameState = eGameState.INTRO;
         Master.Replay = Master.Paused = false;
         Time.timeScale = 1;
+        MagneticTrailer.Quality = MagneticTrailer.StateQuality = 1;
         StateManager.ActiveStateManager.ControlMode = 0;
         InputManager.ActiveInputManager.Potenza = 0;
         InputManager.ActiveInputManager.Smoke = false;
