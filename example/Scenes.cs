@@ -32,9 +32,10 @@ public static class Scenes
 
     /// <summary>
     /// A maneuver of seconds: a loop of the given radius in the vertical plane (radius 0 flies
-    /// straight and rolls), sampled every quarter second, starting at offset.
+    /// straight and rolls), sampled every quarter second, starting at offset; the gear comes down
+    /// at gearDownAt when that is not negative.
     /// </summary>
-    public static Maneuver Maneuver(GameObject flyObject, Vector3 offset, float radius, float seconds, string roles, float gearDownAt = -1, float smokeFrom = -1)
+    public static Maneuver Maneuver(GameObject flyObject, Vector3 offset, float radius, float seconds, string roles, float gearDownAt = -1)
     {
         var states = new List<PilotState>();
         var pilot = Node("pilot").With<ScriptPilot>();
@@ -48,7 +49,6 @@ public static class Scenes
             pilot.YawInput = radius > 0 ? 0 : 0.5f;
             pilot.ThrottleInput = 0.8f;
             pilot.Velocita = 40;
-            pilot.smoking = smokeFrom >= 0 && t >= smokeFrom;
             pilot.LandingGearState = gearDownAt >= 0 && t >= gearDownAt ? eGearState.DOWN : eGearState.UP;
             states.Add(new PilotState(pilot, t));
         }
@@ -149,9 +149,9 @@ public static class Scenes
         return view;
     }
 
-    static GameObject MenuMasterNode(out GameObject master)
+    static GameObject MenuMasterNode()
     {
-        master = Node("MenuMaster");
+        var master = Node("MenuMaster");
         var loading = Node("LoadingBriefing", master, false);
         master.With<MenuMaster>(m => m.LoadingBriefing = loading);
         return master;
@@ -166,7 +166,7 @@ public static class Scenes
     {
         var camera = Node("Camera").With<Camera>();
         Node("MenuMusic").With<AudioSource>().gameObject.With<MenuMusic>();
-        MenuMasterNode(out var master);
+        var master = MenuMasterNode();
         View<MenuView>(master, "Home");
         View<MenuView>(master, "Hangar3D");
         View<MenuView>(master, "Schedules");
@@ -256,7 +256,7 @@ public static class Scenes
         var shadow = Node("Shadow");
         shadow.With<ShadowFollow>(s => s.BlobShadowHD = Node("BlobShadowHD", shadow));
 
-        MenuMasterNode(out var master);
+        var master = MenuMasterNode();
         var briefingCamera = Node("BriefingCamera", master).With<Camera>(c => c.enabled = false);
         View<MenuViewInGame>(master, "InGame", (v, main) =>
         {

@@ -190,8 +190,6 @@ namespace UnityEngine
         /// </summary>
         internal static Object Clone(Object original)
         {
-            if (original is ScriptableObject)
-                return (Object)CopyObject(original, new Dictionary<Object, Object>(), original.GetType());
             var source = original is Component oc ? oc.gameObject : (GameObject)original;
             var map = new Dictionary<Object, Object>();
             var copy = CopyHierarchy(source, map);
