@@ -7,21 +7,21 @@ using System.Linq;
 
 namespace UnityEngine
 {
+    /// <summary>Emits nothing: only whether it plays is kept, so Clear has no particles to remove.</summary>
     public class ParticleSystem : Component
     {
         public bool isPlaying;
-        public int particleCount;
 
         public void Play() { isPlaying = true; }
         public void Pause() { isPlaying = false; }
-        public void Clear() { particleCount = 0; }
+        public void Clear() { }
     }
 
     public class AnimationState
     {
         public float normalizedTime;
         public float speed = 1;
-        public float weight;
+        public bool blended;
     }
 
     public class Animation : Behaviour
@@ -38,7 +38,7 @@ namespace UnityEngine
             }
         }
 
-        public void Blend(string name) { this[name].weight = 1; }
+        public void Blend(string name) { this[name].blended = true; }
     }
 
     public class AudioClip : Object { }
@@ -69,17 +69,9 @@ namespace UnityEngine
         public Vector3[] vertices = new Vector3[0];
         public Vector2[] uv = new Vector2[0];
         public int[] triangles = new int[0];
-        public Vector3 boundsMin, boundsMax;
 
-        public void RecalculateBounds()
-        {
-            boundsMin = boundsMax = vertices.FirstOrDefault();
-            foreach (var v in vertices)
-            {
-                boundsMin = new Vector3(Math.Min(boundsMin.x, v.x), Math.Min(boundsMin.y, v.y), Math.Min(boundsMin.z, v.z));
-                boundsMax = new Vector3(Math.Max(boundsMax.x, v.x), Math.Max(boundsMax.y, v.y), Math.Max(boundsMax.z, v.z));
-            }
-        }
+        /// <summary>Bounds and normals serve only the drawing, which the stand-in does not do.</summary>
+        public void RecalculateBounds() { }
 
         public void RecalculateNormals() { }
     }

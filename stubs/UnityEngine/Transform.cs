@@ -62,8 +62,6 @@ namespace UnityEngine
         public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 right { get { return rotation * Vector3.right; } }
 
-        public int childCount { get { return children.Count; } }
-
         public Vector3 TransformPoint(Vector3 point) { return position + rotation * Vector3.Scale(lossyScale, point); }
 
         public Vector3 InverseTransformPoint(Vector3 point)
