@@ -140,7 +140,7 @@ public static class Scenes
         Engine.RegisterScene(Master.SceneMenu, MenuScene);
     }
 
-    static MenuView View<T>(GameObject master, string name, Action<T, GameObject> set = null) where T : MenuView
+    static T View<T>(GameObject master, string name, Action<T, GameObject> set = null) where T : MenuView
     {
         var go = Node(name, master);
         var main = Node(name + "_Main", go, false);
@@ -174,7 +174,7 @@ public static class Scenes
         View<MenuViewContents>(master, "Contents");
         View<MenuViewExit>(master, "Exit");
         View<MenuViewQuestion>(master, "Question", (v, main) => v.question = Label("question", main));
-        var scenarios = (MenuViewAirshow)View<MenuViewAirshow>(master, "AirShowList", (v, main) => v.playBoxScenarios = new[] { "ElCentro", "KeyWest", "Elmendorf", "Reno", "Baltimore" });
+        var scenarios = View<MenuViewAirshow>(master, "AirShowList", (v, main) => v.playBoxScenarios = new[] { "ElCentro", "KeyWest", "Elmendorf", "Reno", "Baltimore" });
         View<MenuViewBlueAngels>(master, "Team", (v, main) =>
         {
             v.Dates = Dates;
@@ -195,7 +195,7 @@ public static class Scenes
             v.notImplemented = Node("notImplemented", main);
         });
         MenuViewBriefingMini mini = null;
-        var composer = (MenuViewComposeAirshow)View<MenuViewComposeAirshow>(master, "AirshowComposer", (v, main) =>
+        var composer = View<MenuViewComposeAirshow>(master, "AirshowComposer", (v, main) =>
         {
             v.Header = Node("Header", main).With<UITexture>();
             v.firstClickTitle = Label("firstClickTitle", main);

@@ -1,22 +1,13 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
 public class AirshowTests
 {
-    static void Airshow(params int[] figures)
-    {
-        Play.Load(Master.SceneMenu);
-        MenuViewComposeAirshow.includedFigures = figures.Select(i => Scenes.Figures[i]).ToList();
-        MenuViewComposeAirshow.figureIndex = 0;
-        Play.Load("EC10");
-    }
-
     [Fact]
     public void TwoFiguresCarryTheirPointsIntoTheSummary()
     {
-        Airshow(0, 1);
+        Play.Airshow(0, 1);
         var firstLevel = Level.ActiveLevel;
         Level secondLevel = null;
         var log = Play.Log(() =>
@@ -43,7 +34,7 @@ public class AirshowTests
     [Fact]
     public void NextLevelAfterElCentroOpensKeyWest()
     {
-        Airshow(0);
+        Play.Airshow(0);
         Level.ActiveLevel.LoadNextLevel();
         Engine.Step();
 
@@ -58,7 +49,7 @@ public class AirshowTests
     [InlineData(0.5f, 2500)]
     public void GearPressedOnTimeEarnsTheMostExtra(float late, int extra)
     {
-        Airshow(1);
+        Play.Airshow(1);
         while (!Play.Log(() => Engine.Step()).Contains("NOTIFY GEAR DOWN"))
         {
         }
@@ -71,7 +62,7 @@ public class AirshowTests
     [Fact]
     public void RibbonGrowsThenSwitchesOffBeforeTheEnd()
     {
-        Airshow(0);
+        Play.Airshow(0);
         Engine.Run(3.1f);
         var ribbon = Object.FindObjectOfType<ManeuverTrajectoryRender>();
         int vertices = ribbon.GetComponent<MeshFilter>().sharedMesh.vertices.Length;

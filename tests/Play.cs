@@ -32,6 +32,15 @@ static class Play
         Engine.Step();
     }
 
+    /// <summary>The air show of box EC10 with the example's figures at these indexes.</summary>
+    public static void Airshow(params int[] figures)
+    {
+        Load(Master.SceneMenu);
+        MenuViewComposeAirshow.includedFigures = figures.Select(i => Scenes.Figures[i]).ToList();
+        MenuViewComposeAirshow.figureIndex = 0;
+        Load("EC10");
+    }
+
     public static string View { get { return MenuMaster.instance.CurrentView?.name; } }
 
     public static T ViewOf<T>(string name) where T : MenuView { return (T)MenuMaster.instance.GetView(name); }

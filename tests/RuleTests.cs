@@ -77,10 +77,7 @@ public class RuleTests
     [Fact]
     public void AirshowFigureSavesItsScoreOnce()
     {
-        Play.Load(Master.SceneMenu);
-        MenuViewComposeAirshow.includedFigures = Scenes.Figures.Take(1).ToList();
-        MenuViewComposeAirshow.figureIndex = 0;
-        Play.Load("EC10");
+        Play.Airshow(0);
         Engine.Run(4);
 
         var log = Play.Log(() =>
