@@ -37,6 +37,8 @@ public class AerobaticFigureBriefingPlayer : MonoBehaviour
 
     public void Remove()
     {
+        if (bots.Count == 0)
+            return;
         mainCameraReference.transform.parent = cameraParent;
         foreach (AircraftBot bot in bots)
         {

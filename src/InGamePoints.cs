@@ -78,6 +78,7 @@ public class InGamePoints : MonoBehaviour {
 	[HideInInspector]
 	public float timeAccuracy;
 	private int currentextra = 0;
+	private float pointsFraction;
 
 	private TweenColor tc;
 	private TweenScale ts;
@@ -157,7 +158,7 @@ public class InGamePoints : MonoBehaviour {
 	public void GearPressed(bool gearDown) {
 		Debug.Log ("GearPressed");
 		if (otherTimerOn) {
-			var a = actions.OrderBy (a2 => a2.changeTime).Where (a2 => a2.type == ActionType.GearUp || a2.type == ActionType.GearDown).FirstOrDefault ();
+			var a = actions.OrderBy (a2 => a2.changeTime).Where (a2 => !a2.gained && (a2.type == ActionType.GearUp || a2.type == ActionType.GearDown)).FirstOrDefault ();
 			if (a != null) {
 				if ((a.type == ActionType.GearDown && gearDown) || ((a.type == ActionType.GearUp) && !gearDown)) {
 					
@@ -192,7 +193,7 @@ public class InGamePoints : MonoBehaviour {
 	/// </summary>
 	public void RudderPressed(int rudder) {
 		if (otherTimerOn) {
-			var a = actions.OrderBy (a2 => a2.changeTime).Where (a2 => a2.type == ActionType.RudderLeft || a2.type == ActionType.RudderOff || a2.type == ActionType.RudderRight).FirstOrDefault ();
+			var a = actions.OrderBy (a2 => a2.changeTime).Where (a2 => !a2.gained && (a2.type == ActionType.RudderLeft || a2.type == ActionType.RudderOff || a2.type == ActionType.RudderRight)).FirstOrDefault ();
 			if (a != null) {
 				if ((a.type == ActionType.RudderLeft && rudder == -1) || ((a.type == ActionType.RudderRight) && rudder == 1) || ((a.type == ActionType.RudderOff) && rudder == 0)) {
 					var e = (int)(4000 - Mathf.Abs (a.changeTime - Time.time) * 3000);
@@ -217,7 +218,7 @@ public class InGamePoints : MonoBehaviour {
 
 	public void SmokeButtonPressed(bool pressed) {
 		if (otherTimerOn) {
-			var a = actions.OrderBy (a2 => a2.changeTime).Where (a2 => a2.type == ActionType.SmokeOn || a2.type == ActionType.SmokeOff).FirstOrDefault ();
+			var a = actions.OrderBy (a2 => a2.changeTime).Where (a2 => !a2.gained && (a2.type == ActionType.SmokeOn || a2.type == ActionType.SmokeOff)).FirstOrDefault ();
 			if (a != null) {
 				if ((a.type == ActionType.SmokeOn && pressed) || ((a.type == ActionType.SmokeOff) && !pressed)) {
 					var e = (int)(4000 - Mathf.Abs (a.changeTime - Time.time) * 3000);
@@ -300,8 +301,10 @@ public class InGamePoints : MonoBehaviour {
 
 			}
 
-			// The int cast drops the fraction on every frame.
-			points += (int)(MagneticTrailer.Quality * MagneticTrailer.CurrentQualityPoints * Time.deltaTime * multiplier);
+			// The fraction of a point is carried to the next frame.
+			pointsFraction += MagneticTrailer.Quality * MagneticTrailer.CurrentQualityPoints * Time.deltaTime * multiplier;
+			points += (int)pointsFraction;
+			pointsFraction -= (int)pointsFraction;
 			if (currentextra < extra)
 				currentextra = (int)Mathf.Clamp (currentextra + Mathf.Max (extra * Time.deltaTime, 1), 0, extra);
 

@@ -22,7 +22,7 @@ public class Level_BlueAdditiveMode : Level_Mission
         Master.SelectedPlayBox.aircraft = "F18";
 
         randomStartRangeMin = 10000f;
-        randomStartRangeMin = 20000f;
+        randomStartRangeMax = 20000f;
 
         // The briefing list is filled before base.Awake runs, and only on the first load.
         if (!helpShown)

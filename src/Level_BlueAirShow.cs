@@ -65,7 +65,7 @@ public class Level_BlueAirshow : Level_Mission
         Debug.LogFormat("START AIRSHOW Figure:{0} - {1} PlayAs:{2}", MenuViewComposeAirshow.figureIndex, figure.name, playAs);
 
         randomStartRangeMin = 10000f;
-        randomStartRangeMin = 20000f;
+        randomStartRangeMax = 20000f;
 
         // The starting gear comes from the first recorded sample, so the player starts in the same
         // configuration as the recording.

@@ -11,6 +11,7 @@ public class Level_Mission : Level
     public eGearState StartCarrello = eGearState.UP;
     public float StartPotenza = 0.5f;
     public float randomStartRangeMin;
+    public float randomStartRangeMax;
 
     public List<LevelStep> Steps = new List<LevelStep>();
     int currentStep = -1;

@@ -109,9 +109,9 @@ public class MagneticPilot : MonoBehaviour {
 						InputManager.ActiveInputManager.Potenza = Mathf.Lerp(InputManager.ActiveInputManager.Potenza, scriptPilot.ThrottleInput + 0.2f , Time.deltaTime * 2);
 					}
 				} else if (deltaD > 5 * Time.deltaTime) {
-					InputManager.ActiveInputManager.Potenza = Mathf.Lerp(InputManager.ActiveInputManager.Potenza, scriptPilot.ThrottleInput + 0.2f , Time.deltaTime * 2);
-				} else {
 					InputManager.ActiveInputManager.Potenza = Mathf.Lerp(InputManager.ActiveInputManager.Potenza, scriptPilot.ThrottleInput - 0.2f , Time.deltaTime * 2);
+				} else {
+					InputManager.ActiveInputManager.Potenza = Mathf.Lerp(InputManager.ActiveInputManager.Potenza, scriptPilot.ThrottleInput + 0.2f , Time.deltaTime * 2);
 				}
 
 				throttleSlider.setByCurrentState();

@@ -100,7 +100,7 @@ public class MenuViewBriefingHelp : MonoBehaviour {
 		{
 			foreach (UIWidget uiw in controlsEvidence)
 			{
-				GameObject.Destroy (uiw);
+				GameObject.Destroy (uiw.gameObject);
 			}
 		}
 

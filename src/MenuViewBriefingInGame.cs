@@ -58,7 +58,7 @@ public class MenuViewBriefingInGame : MenuView {
 		if (go != null) 
 		{
 			notImplemented.SetActive (false);
-			start.SetActive (true);
+			start.SetActive (goToMenu);
 			// Only the Blue maneuver component is checked here; a prefab without it goes straight
 			// to loading.
 			Level_BlueStandardManeuvre panSM = go.GetComponent<Level_BlueStandardManeuvre> ();
@@ -102,6 +102,7 @@ public class MenuViewBriefingInGame : MenuView {
 			Level.ActiveLevel.gameObject.SetActive(true);
 			cameraGroup.SetActive (true);
 
+			player.Remove ();
 			MenuMaster.instance.LoadView ("Start");
 		}
 	}
@@ -133,6 +134,7 @@ public class MenuViewBriefingInGame : MenuView {
 			Level.ActiveLevel.gameObject.SetActive(true);
 			cameraGroup.SetActive (true);
 
+			player.Remove ();
 			MenuMaster.instance.LoadView ("Start");
 		}
 	}

@@ -77,10 +77,14 @@ public class AdditiveTests
 
         Play.Load("KW1", "KW1");
         MenuViewBriefingInGame.goToMenu = false;
+        Master.SelectedPlayBox = PlayBox.PlayBoxes.First(b => b.ID == "EL1");
         MenuMaster.instance.LoadView("Briefing3D");
         Assert.False(Level.ActiveLevel.gameObject.activeSelf);
-        Play.ViewOf<MenuViewBriefingInGame>("Briefing3D").Back();
+        briefing = Play.ViewOf<MenuViewBriefingInGame>("Briefing3D");
+        briefing.Back();
         MenuViewBriefingInGame.goToMenu = true;
+
+        Assert.Empty(briefing.Main.GetComponentsInChildren<AircraftBot>(true));
 
         Assert.True(Level.ActiveLevel.gameObject.activeSelf);
         Assert.True(Level.ActiveLevel.ActiveAircraft.gameObject.activeSelf);

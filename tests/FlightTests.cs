@@ -61,6 +61,15 @@ public class FlightTests
             Assert.Equal(Vector3.zero, aircraft.position);
             Object.Destroy(pilot.gameObject);
 
+            pilot = Leader(new Vector3(0, 0, -50));
+            for (int i = 0; i < 50; i++)
+            {
+                pilot.transform.position += new Vector3(0, 0, -1);
+                Engine.Step();
+            }
+            Assert.True(InputManager.ActiveInputManager.Potenza < 0.8f);
+            Object.Destroy(pilot.gameObject);
+
             pilot = Leader(new Vector3(0, 0, 400));
             Engine.Run(0.1f);
             Assert.False(pilot.enabled);

@@ -37,6 +37,7 @@ public class LevelTests
         Engine.Run(1.9f);
         Assert.False(help.gameObject.activeSelf);
 
+        Scenes.Node("icon", Level.ActiveLevel.SingleControls["EndRecording"].gameObject).With<UISprite>();
         Engine.Run(0.2f);
         float paused = Time.time;
         Engine.Run(3);
@@ -46,7 +47,10 @@ public class LevelTests
         Assert.True(Master.Paused);
         Assert.Equal(paused, Time.time);
 
+        Assert.Equal(2, help.ControlContainer.GetComponentsInChildren<Transform>(true).Length);
+
         help.Resume();
+        Assert.Single(help.ControlContainer.GetComponentsInChildren<Transform>(true));
         Engine.Run(0.5f);
         Assert.False(help.gameObject.activeSelf);
         Assert.False(Master.Paused);

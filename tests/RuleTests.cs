@@ -58,6 +58,28 @@ public class RuleTests
     }
 
     [Fact]
+    public void EachPromptIsScoredOnce()
+    {
+        Play.Load("BL3", "BL3");
+        var points = InGamePoints.instance;
+        points.NotifyAction(InGamePoints.ActionType.GearDown);
+        points.NotifyAction(InGamePoints.ActionType.RudderLeft);
+        points.NotifyAction(InGamePoints.ActionType.SmokeOn);
+        Engine.Run(4);
+        points.GearPressed(true);
+        points.RudderPressed(-1);
+        points.SmokeButtonPressed(true);
+        int extra = points.extra;
+        Assert.True(extra > 0);
+        points.GearPressed(false);
+        points.GearPressed(true);
+        points.RudderPressed(-1);
+        points.SmokeButtonPressed(false);
+        points.SmokeButtonPressed(true);
+        Assert.Equal(extra, points.extra);
+    }
+
+    [Fact]
     public void MultiplierRisesAfterSixSecondsOfFullQualityAndDropsAtZero()
     {
         Play.Load("BL3", "BL3");
