@@ -301,7 +301,6 @@ public class InGamePoints : MonoBehaviour {
 
 			}
 
-			// The fraction of a point is carried to the next frame.
 			pointsFraction += MagneticTrailer.Quality * MagneticTrailer.CurrentQualityPoints * Time.deltaTime * multiplier;
 			points += (int)pointsFraction;
 			pointsFraction -= (int)pointsFraction;
