@@ -94,13 +94,13 @@ public class AircraftBot : ReplayObject
     /// <summary>
     /// Example: with TotalTime 30 and tolerance 2, this becomes true from 28 s after Start.
     /// </summary>
-    public bool isFinish( float tollerance)
+    public bool isFinish( float tolerance)
     {
-        return (Time.time - startTime) >=(player.TotalTime-tollerance);
+        return (Time.time - startTime) >=(player.TotalTime-tolerance);
     }
-    public float AdditiveTotalTime(float tollerance)
+    public float AdditiveTotalTime(float tolerance)
     {
-        return (player.TotalTime - tollerance);
+        return (player.TotalTime - tolerance);
     }
 		
     void FixedUpdate()

@@ -21,17 +21,17 @@ public class AircraftBotSound : MonoBehaviour {
     DopplerSupport doppler = new DopplerSupport();
 
 
-    static float lastSnake = -1;
+    static float lastShake = -1;
 
     void Update() {
         // The doppler sample point is 100 units behind the nose.
         float fc = doppler.Process(transform.position-transform.forward*100);
-        // lastSnake is static, so all bots together shake at most once per 5 s of real time, and
+        // lastShake is static, so all bots together shake at most once per 5 s of real time, and
         // only within 50 units (squared 2500) of the active aircraft.
-        if (Level.ActiveLevel != null  &&   Mathf.Abs(doppler.Normalized()) > 0.6f && lastSnake < Time.realtimeSinceStartup - 5) {
+        if (Level.ActiveLevel != null  &&   Mathf.Abs(doppler.Normalized()) > 0.6f && lastShake < Time.realtimeSinceStartup - 5) {
             if ((transform.position - Level.ActiveLevel.ActiveAircraft.transform.position).sqrMagnitude < 50 * 50) {
                 Level.ActiveLevel.Shake();
-                lastSnake = Time.realtimeSinceStartup;
+                lastShake = Time.realtimeSinceStartup;
             }
             
         }
