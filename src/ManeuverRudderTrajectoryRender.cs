@@ -19,18 +19,18 @@ public class ManeuverRudderTrajectoryRender : MonoBehaviour {
     public float angleLimit = 5;
     [Tooltip("Late direction of object")]
     [Space(20)]
-    Vector3 sd = Vector3.down;
+    Vector3 StripDirection = Vector3.down;
     public Maneuver maneuver;
     public Gradient colors;
 
-    List<Vector3> vt;    // vertex table
-    List<Vector2> uv;	// voice estura
-    List<int>    tr;	// triangle table
+    List<Vector3> vertices;    // vertex table
+    List<Vector2> uv;	// uv table
+    List<int>    triangles;	// triangle table
 
     MeshFilter filter;
 
 
-    float sqrtStepDistance; // variabile to optimize
+    float sqrStepDistance; // variabile to optimize
 
 
 
@@ -41,7 +41,7 @@ public class ManeuverRudderTrajectoryRender : MonoBehaviour {
     void Awake () {
         // Compared against a squared distance, so a new step starts after about 1.41 units of
         // travel.
-        sqrtStepDistance = 2;
+        sqrStepDistance = 2;
         filter = GetComponent<MeshFilter>();
 
         render = GetComponent<MeshRenderer>();
@@ -72,9 +72,9 @@ public class ManeuverRudderTrajectoryRender : MonoBehaviour {
 
     public void Clear ()
     {
-        vt = new List<Vector3>();
+        vertices = new List<Vector3>();
         uv = new List<Vector2>();
-        tr = new List<int>();
+        triangles = new List<int>();
         BuildMesh();
     }
 	
@@ -82,71 +82,71 @@ public class ManeuverRudderTrajectoryRender : MonoBehaviour {
     {
 
         // The strip starts one unit below the aircraft along its local up and extends TrailerWidth
-        // in the direction of sd.
+        // in the direction of StripDirection.
         var pos = position - (rotation * Vector3.up);
-        var dir = rotation * sd;
+        var dir = rotation * StripDirection;
         var right = rotation * Vector3.right * rightWidth;
 
-        var start = vt.Count;
+        var start = vertices.Count;
         
         uv.Add(new Vector2(1, 1));
         uv.Add(new Vector2(1, 0));
         uv.Add(new Vector2(1, 1));
         uv.Add(new Vector2(1, 0));
        
-        vt.Add(pos+right+(dir*TrailerWidth));
-        vt.Add(pos+right);
-        vt.Add(pos - right+(dir*TrailerWidth));
-        vt.Add(pos - right);
+        vertices.Add(pos+right+(dir*TrailerWidth));
+        vertices.Add(pos+right);
+        vertices.Add(pos - right+(dir*TrailerWidth));
+        vertices.Add(pos - right);
 
        
         // The first quad gets no triangles, because there is no previous quad to join it to.
-        if (vt.Count > 4)
+        if (vertices.Count > 4)
         {
             
             if (i.z > .1f)
             {
               
-                tr.Add(start - 4);  // triangle-1
-                tr.Add(start + 1 - 4);
-                tr.Add(start + 2 - 2);
+                triangles.Add(start - 4);  // triangle-1
+                triangles.Add(start + 1 - 4);
+                triangles.Add(start + 2 - 2);
 
-                tr.Add(start + 2 - 2);  // triangle-2
-                tr.Add(start + 1 - 4);
-                tr.Add(start + 3 - 2);
+                triangles.Add(start + 2 - 2);  // triangle-2
+                triangles.Add(start + 1 - 4);
+                triangles.Add(start + 3 - 2);
             }
             else
             {
                 // These degenerate triangles draw nothing, but they keep every step at exactly 12
                 // indices, which the trimming in processTime depends on.
-                tr.Add(start - 4);  // triangle-1
-                tr.Add(start - 4);
-                tr.Add(start - 4);
+                triangles.Add(start - 4);  // triangle-1
+                triangles.Add(start - 4);
+                triangles.Add(start - 4);
 
-                tr.Add(start - 4);  // triangle-2
-                tr.Add(start - 4);
-                tr.Add(start - 4);
+                triangles.Add(start - 4);  // triangle-2
+                triangles.Add(start - 4);
+                triangles.Add(start - 4);
             }
             if (i.z < -.1f)
             {
               
-                tr.Add(start + 2 ); // triangle-1
-                tr.Add(start + 1 - 2);
-                tr.Add(start - 2);
+                triangles.Add(start + 2 ); // triangle-1
+                triangles.Add(start + 1 - 2);
+                triangles.Add(start - 2);
 
-                tr.Add(start + 3);// triangle-2
-                tr.Add(start + 1 - 2);
-                tr.Add(start + 2);
+                triangles.Add(start + 3);// triangle-2
+                triangles.Add(start + 1 - 2);
+                triangles.Add(start + 2);
             }
             else
             {
-                tr.Add(start + 2 ); // triangle-1
-                tr.Add(start + 2);
-                tr.Add(start + 2);
+                triangles.Add(start + 2 ); // triangle-1
+                triangles.Add(start + 2);
+                triangles.Add(start + 2);
 
-                tr.Add(start + 2);// triangle-2
-                tr.Add(start + 2);
-                tr.Add(start + 2);
+                triangles.Add(start + 2);// triangle-2
+                triangles.Add(start + 2);
+                triangles.Add(start + 2);
             }
 
         }
@@ -156,7 +156,7 @@ public class ManeuverRudderTrajectoryRender : MonoBehaviour {
     public void BuildMesh()
     {
         // With no vertices the renderer is hidden and the old mesh is left in place.
-        if (vt.Count == 0)
+        if (vertices.Count == 0)
         {
             render.enabled = false;
             return;
@@ -166,9 +166,9 @@ public class ManeuverRudderTrajectoryRender : MonoBehaviour {
             filter.sharedMesh = new Mesh();
 
         var m = filter.sharedMesh;
-        m.vertices = vt.ToArray();
+        m.vertices = vertices.ToArray();
         m.uv = uv.ToArray();
-        m.triangles = tr.ToArray();
+        m.triangles = triangles.ToArray();
         filter.sharedMesh = m;
 
         if (Master.GameState == eGameState.PLAYING)
@@ -181,7 +181,7 @@ public class ManeuverRudderTrajectoryRender : MonoBehaviour {
 
     public void UpdateVertex()
     {
-        filter.mesh.vertices = vt.ToArray();
+        filter.mesh.vertices = vertices.ToArray();
         filter.mesh.RecalculateBounds();
     }
 
@@ -235,26 +235,25 @@ public class ManeuverRudderTrajectoryRender : MonoBehaviour {
         
         // A new step starts when the position has moved far enough or the heading has turned by
         // more than angleLimit degrees.
-        if ((state.position - lastPosition).sqrMagnitude >= sqrtStepDistance || Vector3.Angle(forwardPrev, state.rotation * Vector3.forward) > angleLimit)
+        if ((state.position - lastPosition).sqrMagnitude >= sqrStepDistance || Vector3.Angle(forwardPrev, state.rotation * Vector3.forward) > angleLimit)
         {
-            var start = vt.Count;
             AddLine(state.position, state.rotation, state.inputs);
             // Example: 10 steps allow 160 vertices (40 quads). Past that, the oldest quad and the
             // first 12 indices are dropped, and the remaining indices shift down by 4.
-            if (vt.Count > cutStripAfterSteps * 16)
+            if (vertices.Count > cutStripAfterSteps * 16)
             {
                 for (int i = 0; i < 4; i++)
                 {
-                    vt.RemoveAt(0);
+                    vertices.RemoveAt(0);
                     uv.RemoveAt(0);
                 }
 
                 for (int i = 0; i < 12; i++)
-                    tr.RemoveAt(0);
+                    triangles.RemoveAt(0);
 
 
-                for (int i = 0; i < tr.Count; i++)
-                    tr[i] = tr[i] - 4;
+                for (int i = 0; i < triangles.Count; i++)
+                    triangles[i] = triangles[i] - 4;
             }
             BuildMesh();
             lastPosition = state.position;

@@ -23,19 +23,19 @@ public class ManeuverTrajectoryRender : MonoBehaviour {
     public Maneuver maneuver;
     public Gradient colors;
     List<Vector3> vertices;    // vertex table
-    List<Vector2> uv;	// voice estura
+    List<Vector2> uv;	// uv table
     List<int>    triangles;	// triangle table
     MeshFilter filter;
 
    
-    float sqrtStepDistance; // variabile to optimize
+    float sqrStepDistance; // variabile to optimize
 	
     Vector3 lastPosition = Vector3.zero;
 
   
 
     void Awake () {
-        sqrtStepDistance = 2;
+        sqrStepDistance = 2;
         filter = GetComponent<MeshFilter>();
 
         render = GetComponent<MeshRenderer>();
@@ -249,9 +249,8 @@ public class ManeuverTrajectoryRender : MonoBehaviour {
 
         // Same test as the rudder ribbon: about 1.41 units of travel or a turn beyond angleLimit
         // degrees.
-        if ((state.position - lastPosition).sqrMagnitude >= sqrtStepDistance || Vector3.Angle(forwardPrev, state.rotation * Vector3.forward) > angleLimit)
+        if ((state.position - lastPosition).sqrMagnitude >= sqrStepDistance || Vector3.Angle(forwardPrev, state.rotation * Vector3.forward) > angleLimit)
         {
-            var start = vertices.Count;
             AddLine(state.position, state.rotation);
             // Example: 10 steps allow 320 vertices (80 quads) before the oldest quad and its 12
             // indices are dropped.
