@@ -114,23 +114,23 @@ public class Level_BlueAdditiveMode : Level_Mission
             // RECORD
             if (c != replaceRecording)
             {
-                Maneuver figure = Maneuvers[c];
+                Maneuver maneuver = Maneuvers[c];
 
 
                 // Clones start inactive and are switched on together in StartRealMission, so their
                 // playback begins with the player's run.
-                GameObject figureFlyObject = GameObject.Instantiate(figure.FlyObject);
+                GameObject figureFlyObject = GameObject.Instantiate(maneuver.FlyObject);
                 figureFlyObject.SetActive(false);
                 figureFlyObject.transform.parent = null;
-                figureFlyObject.transform.localPosition = figure.StartPosition;
-                figureFlyObject.transform.localEulerAngles = figure.orientation;
+                figureFlyObject.transform.localPosition = maneuver.StartPosition;
+                figureFlyObject.transform.localEulerAngles = maneuver.orientation;
                 figureFlyObject.transform.localScale = new Vector3(1f, 1f, 1f);
                 figureFlyObject.name = c.ToString();
 
                 // hooksGraphics is copied from ScriptPilot before that component is destroyed
                 // below.
                 AircraftBot bot = figureFlyObject.AddComponent<AircraftBot>();
-                bot.maneuver = figure;
+                bot.maneuver = maneuver;
                 bot.hooksGraphics = figureFlyObject.GetComponent<ScriptPilot>().hooksGraphics;
                 others.Add(bot);
                 // Colliders, Rigidbody and ScriptPilot are removed so the clone is only a playback
@@ -286,7 +286,7 @@ public class Level_BlueAdditiveMode : Level_Mission
         {
             StartPotenza = 0.5f;
             InputManager.ActiveInputManager.setPotenza(StartPotenza);
-            ActiveAircraft.SetPositionAndSpeed(nextManeuver.StartPosition, UnityEngine.Quaternion.Euler(nextManeuver.orientation), 200);
+            ActiveAircraft.SetPositionAndSpeed(nextManeuver.StartPosition, Quaternion.Euler(nextManeuver.orientation), 200);
         }
         else
         {
@@ -294,7 +294,7 @@ public class Level_BlueAdditiveMode : Level_Mission
             InputManager.ActiveInputManager.InitializeInputGUI((int)StartCarrello, StartPotenza);
             ActiveAircraft.LandingGearState = StartCarrello;
             ActiveAircraft.UpdateLandingState();
-            ActiveAircraft.SetPositionAndSpeed(nextManeuver.StartPosition, UnityEngine.Quaternion.Euler(nextManeuver.orientation), 0);
+            ActiveAircraft.SetPositionAndSpeed(nextManeuver.StartPosition, Quaternion.Euler(nextManeuver.orientation), 0);
         }
         // Switches on the bots created inactive in RealInitMission.
         foreach (AircraftBot other in others)

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// LEVEL SCRIPT AIRSHOW MODE
@@ -33,14 +34,14 @@ public class Level_BlueAirshow : Level_Mission
         // defaulting to playAsDefault. All other maneuvers become bots.
         playAs = PlayerPrefs.GetInt(figure.name + "_defaultindex", figure.playAsDefault);
         string playAsCollection = figure.Maneuvers[playAs].playAsCollection;
-        string title = string.Empty;
+        string firstRole = string.Empty;
         if (!string.IsNullOrEmpty(playAsCollection))
         {
             // The default play-as-with value is the first ';'-separated entry; for example "2;3"
             // gives "2".
-            title = playAsCollection.Split(';')[0];
+            firstRole = playAsCollection.Split(';')[0];
         }
-        string defaultplayaswith = PlayerPrefs.GetString(figure.name + "_default", title);
+        string defaultplayaswith = PlayerPrefs.GetString(figure.name + "_default", firstRole);
 
         switch (figure.Maneuvers[playAs].FlyObject.name)
         {
@@ -155,7 +156,7 @@ public class Level_BlueAirshow : Level_Mission
         trajectoryRender = tr.GetComponent<ManeuverTrajectoryRender>();
         trajectoryRender.maneuver = figure.Maneuvers[playAs];
 
-        (tr.transform.GetChild(0)).GetComponent<ManeuverRudderTrajectoryRender>().maneuver = figure.Maneuvers[playAs];
+        tr.transform.GetChild(0).GetComponent<ManeuverRudderTrajectoryRender>().maneuver = figure.Maneuvers[playAs];
 
         // The trailer is created inactive under the level and switched on in StartRealMission.
         GameObject magnetic = new GameObject();
@@ -207,19 +208,19 @@ public class Level_BlueAirshow : Level_Mission
             // RECORD
             if (c != playAs)
             {
-                Maneuver figure = this.figure.Maneuvers[c];
+                Maneuver maneuver = figure.Maneuvers[c];
 
 
-                GameObject figureFlyObject = GameObject.Instantiate(figure.FlyObject);
+                GameObject figureFlyObject = GameObject.Instantiate(maneuver.FlyObject);
                 figureFlyObject.SetActive(false);
                 figureFlyObject.transform.parent = displayArea.transform;
-                figureFlyObject.transform.localPosition = figure.StartPosition;
-                figureFlyObject.transform.localEulerAngles = figure.orientation;
+                figureFlyObject.transform.localPosition = maneuver.StartPosition;
+                figureFlyObject.transform.localEulerAngles = maneuver.orientation;
                 figureFlyObject.transform.localScale = new Vector3(1f, 1f, 1f);
-                figureFlyObject.name = figure.Script.name + c.ToString();
+                figureFlyObject.name = maneuver.Script.name + c.ToString();
 
                 AircraftBot bot = figureFlyObject.AddComponent<AircraftBot>();
-                bot.maneuver = this.figure.Maneuvers[c];
+                bot.maneuver = maneuver;
                 bot.hooksGraphics = figureFlyObject.GetComponent<ScriptPilot>().hooksGraphics;
                 others.Add(bot);
                 Collider[] cs = figureFlyObject.GetComponentsInChildren<Collider>();
@@ -411,7 +412,7 @@ public class Level_BlueAirshow : Level_Mission
         }
         else
         {
-            UnityEngine.SceneManagement.SceneManager.LoadScene(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+            SceneManager.LoadScene(SceneManager.GetActiveScene().name);
         }
     }
 
