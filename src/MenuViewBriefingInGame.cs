@@ -32,7 +32,7 @@ public class MenuViewBriefingInGame : MenuView {
 
 		if (!goToMenu) 
 		{
-			start.gameObject.SetActive (false);
+			start.SetActive (false);
 		}
 
 		// Everything hidden here must be turned back on in the same way in Back and Play when
@@ -61,10 +61,10 @@ public class MenuViewBriefingInGame : MenuView {
 			start.SetActive (goToMenu);
 			// Only the Blue maneuver component is checked here; a prefab without it goes straight
 			// to loading.
-			Level_BlueStandardManeuvre panSM = go.GetComponent<Level_BlueStandardManeuvre> ();
-			if (panSM != null)
+			Level_BlueStandardManeuvre lbsm = go.GetComponent<Level_BlueStandardManeuvre> ();
+			if (lbsm != null)
 			{
-				player.Build (panSM.figure, panSM.playAs);
+				player.Build (lbsm.figure, lbsm.playAs);
 			}
 			else 
 			{

@@ -25,20 +25,20 @@ public class MenuViewBriefingMini : MenuView {
 		// maneuver.
 		int defaultindex = PlayerPrefs.GetInt(figure.name + "_defaultindex", figure.playAsDefault);
 		string defaultCollection = figure.Maneuvers [defaultindex].playAsCollection;
-		string defaultCollectionuniqe = string.Empty;
+		string firstRole = string.Empty;
 		if (!string.IsNullOrEmpty (defaultCollection)) 
 		{
 			// playAsCollection is a ';'-separated role list; its first role is used as the
 			// fallback role.
-			defaultCollectionuniqe = defaultCollection.Split (';') [0];
+			firstRole = defaultCollection.Split (';') [0];
 		}
 
-		string defaultPlay = PlayerPrefs.GetString(figure.name + "_default", defaultCollectionuniqe);
+		string defaultPlay = PlayerPrefs.GetString(figure.name + "_default", firstRole);
 
 		{
 			for(int i=0; i<buttons.Length;i++)
 			{
-				bool avable = false;
+				bool available = false;
 
 				for (int k=0; k<figure.Maneuvers.Length;k++)
 				{
@@ -47,7 +47,7 @@ public class MenuViewBriefingMini : MenuView {
 					// ';', e.g. "lead;wing;".
 					if (m.playAsCollection.Contains (buttons[i].role + ";")) 
 					{
-						avable = true;
+						available = true;
 					}
 
 					// If several maneuvers list the chosen role, the last one wins; if none do,
@@ -60,7 +60,7 @@ public class MenuViewBriefingMini : MenuView {
 
 				// Selected role green, other flyable roles white, roles no maneuver offers are
 				// dimmed to alpha 0.25.
-				if (avable)
+				if (available)
 				{
 					if (defaultPlay == buttons[i].role) 
 					{
@@ -98,29 +98,28 @@ public class MenuViewBriefingMini : MenuView {
 
 		// Stays 0 when no maneuver lists the chosen role.
 		int preferedManovraIndex = 0;
-		string cuffriole = btn.role;
 
 		for(int i=0; i<buttons.Length;i++)
 		{
-			bool avable = false;
+			bool available = false;
 
 			for (int k=0; k<figure.Maneuvers.Length;k++)
 			{
 				Maneuver m = figure.Maneuvers [k];
 				if (m.playAsCollection.Contains (buttons[i].role + ";")) 
 				{
-					avable = true;
+					available = true;
 				}
 
-				if (m.playAsCollection.Contains (cuffriole + ";")) 
+				if (m.playAsCollection.Contains (btn.role + ";")) 
 				{
 					preferedManovraIndex = k;
 				}
 			}
 
-			if (avable)
+			if (available)
 			{
-				if (cuffriole == buttons[i].role) 
+				if (btn.role == buttons[i].role) 
 				{
 					buttons[i].GetComponent<UISprite> ().color = Color.green;
 				} 

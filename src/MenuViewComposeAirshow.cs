@@ -41,7 +41,7 @@ public class MenuViewComposeAirshow : MenuView
 			// 97).
 			int posX = i%10;
 			int posY = i/10;
-			GameObject go = (GameObject)GameObject.Instantiate (buttonReference);
+			GameObject go = GameObject.Instantiate (buttonReference);
 			go.transform.parent = buttonReference.transform.parent;
 			go.transform.localScale = buttonReference.transform.localScale;
 			go.transform.localPosition = new Vector3 (posX * 100 - 450, -posY * 117 + 214, 0.0f);
@@ -236,7 +236,7 @@ public class MenuViewComposeAirshow : MenuView
 
 		if (includedFigures.Count > 0) 
 		{
-			if (shuffle.value == true) 
+			if (shuffle.value) 
 			{
 				// Each pass sorts by a fresh random key; OrderBy is stable, so tied keys keep the
 				// previous order.
