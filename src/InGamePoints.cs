@@ -309,15 +309,15 @@ public class InGamePoints : MonoBehaviour {
 
 			// Quality above 0.5 fills the multiplier bar and below 0.5 drains it four times as
 			// steeply. For example, quality 0.25 gives -1.
-			var qq = MagneticTrailer.Quality - 0.5f;
+			var fillRate = MagneticTrailer.Quality - 0.5f;
 
-			if (qq < 0)
-				qq *= 4;
+			if (fillRate < 0)
+				fillRate *= 4;
 			else
-				qq *= MagneticTrailer.StateQuality;
+				fillRate *= MagneticTrailer.StateQuality;
 			// Higher multipliers fill more slowly. At full quality, x1 fills in 6 s (0.5/3 per
 			// second) and x10 in 24 s.
-			progress += (Time.deltaTime * qq) / (multiplier + 2);
+			progress += (Time.deltaTime * fillRate) / (multiplier + 2);
 
 
 			multiplierFiller.fillAmount = Mathf.Clamp01(progress);

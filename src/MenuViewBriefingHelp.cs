@@ -76,15 +76,15 @@ public class MenuViewBriefingHelp : MonoBehaviour {
 			int index = 0;
 			foreach (UIWidget uiw in allWidget)
 			{
-				UIWidget newUIScreen = GameObject.Instantiate<UIWidget> (uiw);
+				UIWidget copy = GameObject.Instantiate<UIWidget> (uiw);
 				// Placed under the original's parent first so position and scale match, then moved
 				// into ControlContainer.
-				newUIScreen.transform.parent = uiw.transform.parent;
-				newUIScreen.transform.position = uiw.transform.position;
-				newUIScreen.transform.localScale = uiw.transform.localScale;
-				newUIScreen.transform.parent = ControlContainer.transform;
+				copy.transform.parent = uiw.transform.parent;
+				copy.transform.position = uiw.transform.position;
+				copy.transform.localScale = uiw.transform.localScale;
+				copy.transform.parent = ControlContainer.transform;
 
-				controlsEvidence [index] = newUIScreen;
+				controlsEvidence [index] = copy;
 				controlsReference [index] = uiw;
 				index++;
 			}
